@@ -59,6 +59,7 @@ namespace Survival
 			game.buildingCancelButton = new GameObject ("BuildingCancelButton").AddComponent<Button> ();
 			game.buildingOKButton = new GameObject ("BuildingOKButton").AddComponent<Button> ();
 			game.buildingOKButton.gameObject.SetActive (false);
+			game.level = level;
 
 			Building building = new GameObject ("Building").AddComponent<Building> ();
 			building.terrainLayer = 8;

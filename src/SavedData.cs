@@ -78,10 +78,18 @@ namespace Survival
 			}
 
 
+			// Every type is written as 0 first, so a type dropped since the last save does not come
+			// back with its old count.
+			foreach (Items.ItemType type in System.Enum.GetValues(typeof(Items.ItemType)))
+			{
+				if (type == Items.ItemType.Empty)
+					continue;
+				PlayerPrefs.SetInt(InventoryPPString(type, false), 0);
+				PlayerPrefs.SetInt(InventoryPPString(type, true), 0);
+			}
+
 			foreach (KeyValuePair<Items.ItemType, int> pair in oneItems)
 			{
-				// Only types present are written, so a type dropped since the last save keeps its
-				// old count in PlayerPrefs.
 				PlayerPrefs.SetInt(InventoryPPString(pair.Key, false), pair.Value);
 			}
 
@@ -131,6 +139,12 @@ namespace Survival
 			int pluralItemCount;
 
 			#region ONE_ITEMS_LOAD
+			type = Items.ItemType.Map;
+			oneItemCount = PlayerPrefs.GetInt(InventoryPPString(type, false), 0);
+			if (oneItemCount > 0)
+				for (int i = 0; i < oneItemCount; i++)
+					player.inventory.AddIndividualItem(type);
+
 			type = Items.ItemType.Meat;
 			oneItemCount = PlayerPrefs.GetInt(InventoryPPString(type, false), 0);
 			if (oneItemCount > 0)
@@ -224,6 +238,11 @@ namespace Survival
 					player.inventory.AddIndividualItem(type);
 			#endregion
 			#region PLURAL_ITEMS_LOAD
+			type = Items.ItemType.Map;
+			pluralItemCount = PlayerPrefs.GetInt(InventoryPPString(type, true), 0);
+			if (pluralItemCount > 0)
+				player.inventory.SetPluralItemCount(type, pluralItemCount);
+
 			type = Items.ItemType.Meat;
 			// Stacks are set as totals, not added, so a sum over several saved stacks becomes one
 			// count.

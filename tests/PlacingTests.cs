@@ -11,6 +11,12 @@ public class PlacingTests
 
 	public PlacingTests ()
 	{
+		NewScene ();
+	}
+
+	/// <summary>The example's scene on a PlayerPrefs file that does not exist yet.</summary>
+	public static void NewScene ()
+	{
 		File.Delete (Prefs);
 		Program.Setup (Prefs);
 	}
