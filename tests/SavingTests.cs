@@ -8,13 +8,13 @@ public class SavingTests
 {
 	public SavingTests ()
 	{
-		PlacingTests.NewScene ();
+		Scene.New ();
 	}
 
 	static void Restart ()
 	{
-		PlacingTests.Run ("quit");
-		Program.Setup (PlacingTests.Prefs);
+		Scene.Run ("quit");
+		Program.Setup (Scene.Prefs);
 	}
 
 	static string Where (GameObject piece)
@@ -26,7 +26,7 @@ public class SavingTests
 	static string[] Pieces ()
 	{
 		string[] tags = { "Floor", "Wall", "Window", "Door", "Roof" };
-		return tags.SelectMany (tag => PlacingTests.Pieces (tag)).Select (Where).ToArray ();
+		return tags.SelectMany (tag => Scene.Pieces (tag)).Select (Where).ToArray ();
 	}
 
 	static Inventory Inventory ()
@@ -37,11 +37,11 @@ public class SavingTests
 	[Fact]
 	public void BuildingsComeBackWhereTheyStood ()
 	{
-		PlacingTests.Run ("build Floor", "look 0 3 0 90 30", "touch 640 360", "ok");
-		PlacingTests.Place ("Wall", "1", "3", "0");
-		PlacingTests.Place ("Window", "-1", "3", "0");
-		PlacingTests.Place ("Door", "0", "3", "-1");
-		PlacingTests.Place ("Roof", "1.12583", "6", "-0.65");
+		Scene.Run ("build Floor", "look 0 3 0 90 30", "touch 640 360", "ok");
+		Scene.Place ("Wall", "1", "3", "0");
+		Scene.Place ("Window", "-1", "3", "0");
+		Scene.Place ("Door", "0", "3", "-1");
+		Scene.Place ("Roof", "1.12583", "6", "-0.65");
 		string[] before = Pieces ();
 		Assert.Equal (5, before.Length);
 		Assert.Contains ("Roof 0.000 3.700 0.000 0.000 120.000 0.000", before);
@@ -54,12 +54,12 @@ public class SavingTests
 	public void ThePlayerComesBackAsHeWas ()
 	{
 		Assert.Equal ("Dagger", Inventory ().inventory.Single ().type.ToString ());
-		PlacingTests.Run ("look 2 3 4 90 45", "give Wood 5", "give Stone 2", "give Map 1");
+		Scene.Run ("look 2 3 4 90 45", "give Wood 5", "give Stone 2", "give Map 1");
 		PlayerController.Instance.Health = 25;
 		PlayerController.Instance.Satiety = 7;
 		Game.Instance.level.dayTimer = 150;
 		Restart ();
-		PlacingTests.Run ("give Stone -2");
+		Scene.Run ("give Stone -2");
 		Restart ();
 
 		Assert.Equal ("(2.00, 3.00, 4.00)", PlayerController.Instance.transform.position.ToString ());
@@ -75,18 +75,18 @@ public class SavingTests
 	public void ANewGameWipesTheSaveButKeepsTheSoundSettings ()
 	{
 		Sounds.MusicEnabled = false;
-		PlacingTests.Place ("Floor", "0", "3", "0");
-		PlacingTests.Run ("give Wood 3");
-		PlacingTests.Run ("quit");
+		Scene.Place ("Floor", "0", "3", "0");
+		Scene.Run ("give Wood 3");
+		Scene.Run ("quit");
 		SavedData.NewGameFlag = true;
 		PlayerPrefs.Save ();
-		Program.Setup (PlacingTests.Prefs);
+		Program.Setup (Scene.Prefs);
 
 		Assert.Empty (Pieces ());
 		Assert.Equal (0, Inventory ().GetPluralItemCount (Items.ItemType.Wood));
 		Assert.False (Sounds.MusicEnabled);
 		Assert.True (Sounds.SoundEnabled);
-		PlacingTests.Run ("give Wood 1");
+		Scene.Run ("give Wood 1");
 		Restart ();
 		Assert.Equal (1, Inventory ().GetPluralItemCount (Items.ItemType.Wood));
 	}
