@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Survival
 {
@@ -423,54 +424,54 @@ namespace Survival
 		{
 			string saveBuildings = string.Empty;
 			foreach (Transform b in floors) {
-				// ToString and float.Parse both follow the current culture, so a save is read back
-				// in the number format it was written with.
-				saveBuildings += b.position.x.ToString ("F5") + ":" + 
-					b.position.y.ToString ("F5") + ":" + 
-					b.position.z.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.x.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.y.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.z.ToString ("F5") + ";";
+				// ToString and float.Parse both use the invariant culture, so a save is read back
+				// the same whatever the device's number format.
+				saveBuildings += b.position.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.z.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.z.ToString ("F5", CultureInfo.InvariantCulture) + ";";
 			}
 			PlayerPrefs.SetString ("BuildingFloors", saveBuildings);
 			saveBuildings = string.Empty;
 			foreach (Transform b in walls) {
-				saveBuildings += b.position.x.ToString ("F5") + ":" + 
-					b.position.y.ToString ("F5") + ":" + 
-					b.position.z.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.x.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.y.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.z.ToString ("F5") + ";";
+				saveBuildings += b.position.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.z.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.z.ToString ("F5", CultureInfo.InvariantCulture) + ";";
 			}
 			PlayerPrefs.SetString ("BuildingWalls", saveBuildings);
 			saveBuildings = string.Empty;
 			foreach (Transform b in windows) {
-				saveBuildings += b.position.x.ToString ("F5") + ":" + 
-					b.position.y.ToString ("F5") + ":" + 
-					b.position.z.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.x.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.y.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.z.ToString ("F5") + ";";
+				saveBuildings += b.position.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.z.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.z.ToString ("F5", CultureInfo.InvariantCulture) + ";";
 			}
 			PlayerPrefs.SetString ("BuildingWindows", saveBuildings);
 			saveBuildings = string.Empty;
 			foreach (Transform b in doors) {
-				saveBuildings += b.position.x.ToString ("F5") + ":" + 
-					b.position.y.ToString ("F5") + ":" + 
-					b.position.z.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.x.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.y.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.z.ToString ("F5") + ";";
+				saveBuildings += b.position.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.z.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.z.ToString ("F5", CultureInfo.InvariantCulture) + ";";
 			}
 			PlayerPrefs.SetString ("BuildingDoors", saveBuildings);
 			saveBuildings = string.Empty;
 			foreach (Transform b in roofs) {
-				saveBuildings += b.position.x.ToString ("F5") + ":" + 
-					b.position.y.ToString ("F5") + ":" + 
-					b.position.z.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.x.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.y.ToString ("F5") + ":" + 
-					b.rotation.eulerAngles.z.ToString ("F5") + ";";
+				saveBuildings += b.position.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.position.z.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.x.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.y.ToString ("F5", CultureInfo.InvariantCulture) + ":" + 
+					b.rotation.eulerAngles.z.ToString ("F5", CultureInfo.InvariantCulture) + ";";
 			}
 			PlayerPrefs.SetString ("BuildingRoofs", saveBuildings);
 		}
@@ -497,8 +498,8 @@ namespace Survival
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
 					// Each entry must hold six numbers in the order Save writes them: position x,
 					// y, z then Euler angles x, y, z.
-					Vector3 postion = new Vector3 (float.Parse (properties [0]), float.Parse (properties [1]), float.Parse (properties [2]));
-					Vector3 angles = new Vector3 (float.Parse (properties [3]), float.Parse (properties [4]), float.Parse (properties [5]));
+					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Floor"));
 					building.transform.position = postion;
 					building.transform.eulerAngles = angles;
@@ -510,8 +511,8 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0]), float.Parse (properties [1]), float.Parse (properties [2]));
-					Vector3 angles = new Vector3 (float.Parse (properties [3]), float.Parse (properties [4]), float.Parse (properties [5]));
+					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Wall"));
 					building.transform.position = postion;
 					building.transform.eulerAngles = angles;
@@ -523,8 +524,8 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0]), float.Parse (properties [1]), float.Parse (properties [2]));
-					Vector3 angles = new Vector3 (float.Parse (properties [3]), float.Parse (properties [4]), float.Parse (properties [5]));
+					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Window"));
 					building.transform.position = postion;
 					building.transform.eulerAngles = angles;
@@ -536,8 +537,8 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0]), float.Parse (properties [1]), float.Parse (properties [2]));
-					Vector3 angles = new Vector3 (float.Parse (properties [3]), float.Parse (properties [4]), float.Parse (properties [5]));
+					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Door"));
 					building.transform.position = postion;
 					building.transform.eulerAngles = angles;
@@ -549,8 +550,8 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0]), float.Parse (properties [1]), float.Parse (properties [2]));
-					Vector3 angles = new Vector3 (float.Parse (properties [3]), float.Parse (properties [4]), float.Parse (properties [5]));
+					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Roof"));
 					building.transform.position = postion;
 					building.transform.eulerAngles = angles;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Survival;
 using UnityEngine;
@@ -20,7 +21,7 @@ public class SavingTests
 	static string Where (GameObject piece)
 	{
 		Vector3 p = piece.transform.position, r = piece.transform.eulerAngles;
-		return string.Format ("{0} {1:F3} {2:F3} {3:F3} {4:F3} {5:F3} {6:F3}", piece.tag, p.x, p.y, p.z, r.x, r.y, r.z);
+		return string.Format (CultureInfo.InvariantCulture, "{0} {1:F3} {2:F3} {3:F3} {4:F3} {5:F3} {6:F3}", piece.tag, p.x, p.y, p.z, r.x, r.y, r.z);
 	}
 
 	static string[] Pieces ()
@@ -46,7 +47,13 @@ public class SavingTests
 		Assert.Equal (5, before.Length);
 		Assert.Contains ("Roof 0.000 3.700 0.000 0.000 120.000 0.000", before);
 
-		Restart ();
+		// Saved where numbers take a decimal comma, loaded where they take a point.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		Scene.Run ("quit");
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Program.Setup (Scene.Prefs);
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal (before, Pieces ());
 	}
 
