@@ -76,7 +76,7 @@ namespace Survival
 				if (hasHit) {
 					switch (buildingType) {
 					case Buildings.BuildingType.Bonfire:
-						isOK = BuilgingBonfire (hit);
+						isOK = BuildingBonfire (hit);
 						ResetButtonAndItem (isOK);
 						break;
 					case Buildings.BuildingType.Floor:
@@ -215,7 +215,7 @@ namespace Survival
 			}
 		}
 
-		private bool BuilgingBonfire (RaycastHit hit)
+		private bool BuildingBonfire (RaycastHit hit)
 		{
 			bool ok = false;
 			float hitAngle = Vector3.Angle (hit.normal, Vector3.up);
@@ -498,10 +498,10 @@ namespace Survival
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
 					// Each entry must hold six numbers in the order Save writes them: position x,
 					// y, z then Euler angles x, y, z.
-					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 position = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
 					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Floor"));
-					building.transform.position = postion;
+					building.transform.position = position;
 					building.transform.eulerAngles = angles;
 					floors.Add (building.transform);
 				}
@@ -511,10 +511,10 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 position = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
 					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Wall"));
-					building.transform.position = postion;
+					building.transform.position = position;
 					building.transform.eulerAngles = angles;
 					walls.Add (building.transform);
 				}
@@ -524,10 +524,10 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 position = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
 					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Window"));
-					building.transform.position = postion;
+					building.transform.position = position;
 					building.transform.eulerAngles = angles;
 					windows.Add (building.transform);
 				}
@@ -537,10 +537,10 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 position = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
 					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Door"));
-					building.transform.position = postion;
+					building.transform.position = position;
 					building.transform.eulerAngles = angles;
 					doors.Add (building.transform);
 				}
@@ -550,10 +550,10 @@ namespace Survival
 			if (buildings.Length > 0 && buildings[0] != string.Empty) {
 				foreach (string transform in buildings) {
 					string[] properties = transform.Split (splitTransform, System.StringSplitOptions.RemoveEmptyEntries);
-					Vector3 postion = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
+					Vector3 position = new Vector3 (float.Parse (properties [0], CultureInfo.InvariantCulture), float.Parse (properties [1], CultureInfo.InvariantCulture), float.Parse (properties [2], CultureInfo.InvariantCulture));
 					Vector3 angles = new Vector3 (float.Parse (properties [3], CultureInfo.InvariantCulture), float.Parse (properties [4], CultureInfo.InvariantCulture), float.Parse (properties [5], CultureInfo.InvariantCulture));
 					GameObject building = Instantiate (Resources.Load<GameObject> ("Buildings/Roof"));
-					building.transform.position = postion;
+					building.transform.position = position;
 					building.transform.eulerAngles = angles;
 					roofs.Add (building.transform);
 				}
