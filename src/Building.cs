@@ -175,32 +175,32 @@ namespace Survival
 				Items.ItemType type = Items.ItemType.Bonfire;
 				switch (buildingType) {
 				case Buildings.BuildingType.Bonfire:
-					building = Instantiate ((Object)Resources.Load<GameObject> ("Buildings/Bonfire"), item.transform.position, item.transform.rotation) as GameObject;
+					building = Instantiate (Resources.Load<GameObject> ("Buildings/Bonfire"), item.transform.position, item.transform.rotation);
 					type = Items.ItemType.Bonfire;
 					break;
 				case Buildings.BuildingType.Floor:
-					building = Instantiate ((Object)Resources.Load<GameObject> ("Buildings/Floor"), item.transform.position, item.transform.rotation) as GameObject;
+					building = Instantiate (Resources.Load<GameObject> ("Buildings/Floor"), item.transform.position, item.transform.rotation);
 					type = Items.ItemType.Floor;
 					// Bonfires are not added to any list, so Save does not store them.
 					floors.Add (building.transform);
 					break;
 				case Buildings.BuildingType.Wall:
-					building = Instantiate ((Object)Resources.Load<GameObject> ("Buildings/Wall"), item.transform.position, item.transform.rotation) as GameObject;
+					building = Instantiate (Resources.Load<GameObject> ("Buildings/Wall"), item.transform.position, item.transform.rotation);
 					type = Items.ItemType.Wall;
 					walls.Add (building.transform);
 					break;
 				case Buildings.BuildingType.Window:
-					building = Instantiate ((Object)Resources.Load<GameObject> ("Buildings/Window"), item.transform.position, item.transform.rotation) as GameObject;
+					building = Instantiate (Resources.Load<GameObject> ("Buildings/Window"), item.transform.position, item.transform.rotation);
 					type = Items.ItemType.Window;
 					windows.Add (building.transform);
 					break;
 				case Buildings.BuildingType.Door:
-					building = Instantiate ((Object)Resources.Load<GameObject> ("Buildings/Door"), item.transform.position, item.transform.rotation) as GameObject;
+					building = Instantiate (Resources.Load<GameObject> ("Buildings/Door"), item.transform.position, item.transform.rotation);
 					type = Items.ItemType.Door;
 					doors.Add (building.transform);
 					break;
 				case Buildings.BuildingType.Roof:
-					building = Instantiate ((Object)Resources.Load<GameObject> ("Buildings/Roof"), item.transform.position, item.transform.rotation) as GameObject;
+					building = Instantiate (Resources.Load<GameObject> ("Buildings/Roof"), item.transform.position, item.transform.rotation);
 					type = Items.ItemType.Roof;
 					roofs.Add (building.transform);
 					break;

@@ -51,12 +51,12 @@ namespace UnityEngine
 			return (T)(Object)clone;
 		}
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject clone = Instantiate (original as GameObject);
+			GameObject clone = Instantiate ((GameObject)(Object)original);
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
-			return clone;
+			return (T)(Object)clone;
 		}
 
 		public static void Destroy (Object obj)
