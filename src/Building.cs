@@ -217,13 +217,12 @@ namespace Survival
 
 		private bool BuildingBonfire (RaycastHit hit)
 		{
-			bool ok = false;
 			float hitAngle = Vector3.Angle (hit.normal, Vector3.up);
 			// hit is ground
 			Collider[] hitColliders = Physics.OverlapSphere (hit.point, 1f, 1 << buildingsLayer);
 			// Valid only on terrain sloping under 45 degrees with no building collider within 1
 			// unit of the hit point.
-			ok = hitAngle < 45 && hit.collider.gameObject.layer == terrainLayer && hitColliders.Length < 1;
+			bool ok = hitAngle < 45 && hit.collider.gameObject.layer == terrainLayer && hitColliders.Length < 1;
 			if (item == null) {
 				item = CreateTempBuilding (buildingType);
 			}
@@ -240,7 +239,6 @@ namespace Survival
 		}
 		private bool BuildingFloor (RaycastHit hit)
 		{
-			bool ok = true;
 			if (item == null) {
 				item = CreateTempBuilding (buildingType);
 			}
@@ -345,7 +343,7 @@ namespace Survival
 					return false;
 				}
 			}
-			return ok;
+			return true;
 		}
 		private bool BuildingWall (RaycastHit hit)
 		{

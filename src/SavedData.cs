@@ -10,7 +10,7 @@ namespace Survival
 		/// </summary>
 		public static bool NewGameFlag
 		{
-			get { return PlayerPrefs.GetInt("NewGame", 1) > 0 ? true : false; }
+			get { return PlayerPrefs.GetInt("NewGame", 1) > 0; }
 			set { PlayerPrefs.SetInt("NewGame", value ? 1 : -1); }
 		}
 		public static void StartNewGame()
@@ -30,7 +30,7 @@ namespace Survival
 		public static bool MapUsed
 		{
 			// Missing key reads as -1, so the map starts unused.
-			get { return PlayerPrefs.GetInt("MapUsed", -1) > 0 ? true : false; }
+			get { return PlayerPrefs.GetInt("MapUsed", -1) > 0; }
 			set { PlayerPrefs.SetInt("MapUsed", value ? 1 : -1); }
 		}
 
